@@ -1,0 +1,8 @@
+/// <summary>
+/// Yes is 0 and No is 1, the reverse of a bool cast to int.
+/// </summary>
+public enum AN_Bool
+{
+    Yes,
+    No
+}

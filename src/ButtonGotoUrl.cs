@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ButtonGotoUrl : BaseUIButtonScript {
+	
+	public string url;
+	
+	protected override void OnClick(){
+		base.OnClick ();
+		
+		// Clicks that arrive while this script is disabled do not open the link.
+		if(enabled){
+			Utils.OpenURL(url);
+		}
+	}
+}

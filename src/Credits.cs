@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no state or behaviour.
+/// </summary>
+public class Credits : MonoBehaviour
+{
+	public Credits()
+	{
+	
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FacebookButton : BaseUIButtonScript {
+	
+	protected override void OnClick(){
+		base.OnClick();
+		
+		if(enabled){
+		}
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Starts at 1, so the zero default matches no request type.
+/// </summary>
+public enum GPGameRequestType
+{
+    TYPE_GIFT = 1,
+    TYPE_WISH = 2,
+}

@@ -9,7 +9,7 @@ public class ButtonGotoUrl : BaseUIButtonScript {
 		
 		// Clicks that arrive while this script is disabled do not open the link.
 		if(enabled){
-			Utils.OpenURL(url);
+			UtilParking.OpenURL(url);
 		}
 	}
 }

@@ -21,8 +21,8 @@ public class CompletePanel : MonoBehaviour {
 			// The mission number is 1-based and counts within the current pack.
 			levelLabel.text = "Mission " + (DataManager.Instance.currentLevel + 1);
 
-			timeTargetLabel.text = "Target Time " + Utils.FormatSeconds (GameHud.Instance.currentLevel.timeLevel [0]);
-			timeMissionLabel.text = "Mission Time " + Utils.FormatSeconds (GameHud.Instance.levelTime);
+			timeTargetLabel.text = "Target Time " + UtilParking.FormatSeconds (GameHud.Instance.currentLevel.timeLevel [0]);
+			timeMissionLabel.text = "Mission Time " + UtilParking.FormatSeconds (GameHud.Instance.levelTime);
 			// This text matches the fixed 4000 that GameHud.SetReward adds.
 			rewardReceived.text = "You won 4000 coins!";
 

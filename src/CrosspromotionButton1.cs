@@ -18,7 +18,7 @@ public class CrosspromotionButton1 : BaseUIButtonScript {
 			// An index past the list falls back to the first entry; an empty list throws here.
 			string url = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs.Count > index ? CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[index].link.platformValue : CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[0].link.platformValue;
 			PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("PanelCrosspromotionButtonClick", new System.Collections.Generic.Dictionary<string, object>{{"Index", "_" + index},{"Link", url}});
-			Utils.OpenURL(url);
+			UtilParking.OpenURL(url);
 		}
 	}
 

@@ -14,7 +14,7 @@ public class CrosspromotionPanelButton : BaseUIButtonScript {
 		// have run after the data arrived.
 		string url = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs.Count > index ? CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[index].link.platformValue : CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[0].link.platformValue;
 		PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("MoreGamesCrosspromotionButtonClick", new System.Collections.Generic.Dictionary<string, object>{{"Index", "_" + index},{"Link", url}});
-		Utils.OpenURL(url);
+		UtilParking.OpenURL(url);
 	}
 	
 	public void setButton(int i){

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using JoostenProductions;
 
 /// <summary>
 /// Level progress uses flat indices, computed as pack * levelsPerPack + level. globablTotalLevels

@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.CrossPlatformInput;
 using DG.Tweening;
-using JoostenProductions;
 
 public class GameHud : CustomUnitySingleton<GameHud> {
 
@@ -135,7 +134,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 		// The label shows the time left. timeLevel[2] is the time limit, while [0] and [1] are the
 		// 3- and 2-star thresholds.
-		timeLabel.text = Utils.FormatSeconds (currentLevel.timeLevel [2] - levelTime);
+		timeLabel.text = UtilParking.FormatSeconds (currentLevel.timeLevel [2] - levelTime);
 
 		for (int i = 0; i < starsObjects.Length; i++) {
 

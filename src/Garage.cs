@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using DG.Tweening;
-using JoostenProductions;
 using EVP;
 
 public class Garage : CustomUnitySingleton<Garage> {

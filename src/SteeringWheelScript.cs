@@ -39,7 +39,7 @@ public class SteeringWheelScript : BaseUIButtonScript, IBeginDragHandler, IDragH
 		if(isPressed){
 			// zRotValue is accumulated rather than read from eulerAngles, so it can run past ±180
 			// and then be clamped.
-			zRotValue += Utils.ShortAngleDifDeg(angleDelta + CurrentTouchAngle, zRotValue);
+			zRotValue += UtilParking.ShortAngleDifDeg(angleDelta + CurrentTouchAngle, zRotValue);
 			if(zRotValue < -MAX_ROTATION){
 				// Rebasing at the stop lets a reverse turn move the wheel at once, instead of
 				// first undoing the overshoot.

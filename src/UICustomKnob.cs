@@ -56,7 +56,7 @@ public class UICustomKnob : BaseUIButtonScript, IBeginDragHandler, IDragHandler,
 
 	void Update () {
 		if(isPressed){
-			zRotValue += Utils.ShortAngleDifDeg(angleDelta + CurrentTouchAngle, zRotValue);
+			zRotValue += UtilParking.ShortAngleDifDeg(angleDelta + CurrentTouchAngle, zRotValue);
             // Which side counts as past a limit depends on direction. For clockwise, values above
             // 0 or below −360 are out of range.
             if ((zRotValue < lowLimit && !cwRotation) || (zRotValue > lowLimit && cwRotation))

@@ -1,22 +1,14 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-/// <summary>
-/// Small helpers that make the objects of the scenes the way the Unity editor would have saved
-/// them: named objects under a parent, UI objects with a RectTransform, labels, pictures with blank
-/// art, buttons with a label and a click sound.
-/// </summary>
+// Helpers that make scene objects the way the Unity editor saves them (the art is blank).
 public static class SceneKit
 {
-	/// <summary>
-	/// A plain (world) object under parent (or at the root), inactive when asked.
-	/// </summary>
-	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	static GameObject Make(string name, GameObject parent, bool active, params Type[] types)
 	{
-		GameObject go = new GameObject(name);
+		GameObject go = new GameObject(name, types);
 		if (parent != null)
 		{
 			go.transform.SetParent(parent.transform, false);
@@ -28,31 +20,27 @@ public static class SceneKit
 		return go;
 	}
 
-	/// <summary>
-	/// A plain object placed at a world position.
-	/// </summary>
-	public static GameObject Obj(string name, GameObject parent, Vector3 position, bool active = true)
+	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{
-		GameObject go = Obj(name, parent, active);
+		return Make(name, parent, active);
+	}
+
+	public static GameObject Obj(string name, GameObject parent, Vector3 position)
+	{
+		GameObject go = Make(name, parent, true);
 		go.transform.position = position;
 		return go;
 	}
 
-	/// <summary>
-	/// A UI object (RectTransform) under parent, inactive when asked.
-	/// </summary>
 	public static GameObject UI(string name, GameObject parent, bool active = true)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		if (parent != null)
-		{
-			go.transform.SetParent(parent.transform, false);
-		}
-		if (!active)
-		{
-			go.SetActive(false);
-		}
-		return go;
+		return Make(name, parent, active, typeof(RectTransform));
+	}
+
+	// A screen or a panel: a UI group with a CanvasGroup.
+	public static GameObject Panel(string name, GameObject parent, bool active = false)
+	{
+		return Make(name, parent, active, typeof(RectTransform), typeof(CanvasGroup));
 	}
 
 	public static Text Label(GameObject parent, string name, string text, bool active = true)
@@ -62,163 +50,81 @@ public static class SceneKit
 		return label;
 	}
 
-	/// <summary>
-	/// An Image with a blank sprite (the art is not part of the scripts).
-	/// </summary>
-	public static Image Picture(GameObject parent, string name, bool active = true)
-	{
-		Image image = UI(name, parent, active).AddComponent<Image>();
-		image.sprite = BlankSprite(name);
-		return image;
-	}
-
-	/// <summary>
-	/// A full-screen UI group (a screen or a panel) with a CanvasGroup, inactive when asked.
-	/// </summary>
-	public static GameObject Panel(string name, GameObject parent, bool active = false)
+	public static GameObject Picture(GameObject parent, string name, bool active = true)
 	{
 		GameObject go = UI(name, parent, active);
-		go.AddComponent<CanvasGroup>();
+		go.AddComponent<Image>().sprite = Sprites(name, 1)[0];
 		return go;
 	}
 
-	/// <summary>
-	/// A button: Image, Button and ButtonSound on the object, a label child named after it
-	/// ("PlayButton" gets "PlayLabel"), and onClick wired to the given method when there is one.
-	/// </summary>
-	public static Button Btn(GameObject parent, string name, string label, UnityAction onClick = null, bool active = true)
+	// A button with a click sound, a label child ("PlayButton" gets "PlayLabel") and onClick.
+	public static GameObject Btn(GameObject parent, string name, string label, UnityAction onClick = null, bool active = true)
 	{
-		GameObject go = UI(name, parent, active);
-		Image image = go.AddComponent<Image>();
-		image.sprite = BlankSprite(name);
+		GameObject go = Picture(parent, name, active);
 		Button button = go.AddComponent<Button>();
 		go.AddComponent<ButtonSound>();
 		if (label != null)
 		{
-			Label(go, LabelName(name), label);
+			Label(go, name.Replace("Button", "") + "Label", label);
 		}
 		if (onClick != null)
 		{
 			button.onClick.AddListener(onClick);
 		}
-		return button;
+		return go;
 	}
 
-	/// <summary>
-	/// A button that opens a panel through UserInterface (ClickToPanel).
-	/// </summary>
-	public static Button PanelBtn(GameObject parent, string name, string label, GameObject panel)
+	public static void PanelBtn(GameObject parent, string name, string label, GameObject panel)
 	{
-		Button button = Btn(parent, name, label);
-		button.gameObject.AddComponent<ClickToPanel>().panel = panel;
-		return button;
+		Btn(parent, name, label).AddComponent<ClickToPanel>().panel = panel;
 	}
 
-	/// <summary>
-	/// A button that goes back to the previous panel (BackPanelButton).
-	/// </summary>
-	public static Button BackBtn(GameObject parent, string name = "BackButton", string label = "BACK")
+	public static void BackBtn(GameObject parent, string label = "BACK")
 	{
-		Button button = Btn(parent, name, label);
-		button.gameObject.AddComponent<BackPanelButton>();
-		return button;
+		Btn(parent, "BackButton", label).AddComponent<BackPanelButton>();
 	}
 
-	/// <summary>
-	/// A Toggle with a label child, off or on at start.
-	/// </summary>
-	public static Toggle Switch(GameObject parent, string name, string label, bool isOn = false, ToggleGroup group = null)
+	public static Toggle Switch(GameObject parent, string name, string label, bool isOn, ToggleGroup group = null)
 	{
-		GameObject go = UI(name, parent);
-		go.AddComponent<Image>().sprite = BlankSprite(name);
+		GameObject go = Picture(parent, name);
 		Toggle toggle = go.AddComponent<Toggle>();
 		toggle.isOn = isOn;
-		if (group != null)
-		{
-			toggle.group = group;
-		}
+		toggle.group = group;
 		go.AddComponent<ButtonSound>();
-		Label(go, LabelName(name), label);
+		Label(go, name.Replace("Toggle", "") + "Label", label);
 		return toggle;
 	}
 
-	/// <summary>
-	/// "PlayButton" -> "PlayLabel", "MusicToggle" -> "MusicLabel", others get "Label" appended.
-	/// </summary>
-	public static string LabelName(string name)
+	public static Sprite[] Sprites(string name, int count)
 	{
-		foreach (string suffix in new string[] { "Button", "Toggle" })
+		Sprite[] sprites = new Sprite[count];
+		for (int i = 0; i < count; i++)
 		{
-			if (name.EndsWith(suffix) && name.Length > suffix.Length)
-			{
-				return name.Substring(0, name.Length - suffix.Length) + "Label";
-			}
+			sprites[i] = new Sprite();
+			sprites[i].name = name + i;
 		}
-		return name + "Label";
+		return sprites;
 	}
 
-	public static Sprite BlankSprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
-	}
-
-	public static Material BlankMaterial(string name)
-	{
-		Material material = new Material(Shader.Find("Standard"));
-		material.name = name;
-		return material;
-	}
-
-	/// <summary>
-	/// A world object with a renderer holding a blank material (what the art would be).
-	/// </summary>
+	// A world object with a renderer holding a blank material.
 	public static GameObject Mesh(string name, GameObject parent, bool active = true)
 	{
 		GameObject go = Obj(name, parent, active);
-		go.AddComponent<MeshRenderer>().material = BlankMaterial(name);
+		Material material = new Material(Shader.Find("Standard"));
+		material.name = name;
+		go.AddComponent<MeshRenderer>().material = material;
 		return go;
 	}
 }
 
-/// <summary>
-/// The stand-in for a persistent (saved in the scene) onClick call of a Button on a template that
-/// the game clones: the target is a serialized field, so a clone calls its own copy of the target.
-/// </summary>
+// A persistent onClick call saved with a template: a clone calls its own copy of the target.
 public class PersistentClick : MonoBehaviour
 {
-	public Component target;
+	public GameObject target;
 	public string methodName;
 
 	void Awake()
 	{
-		Button button = GetComponent<Button>();
-		if (button != null)
-		{
-			button.onClick.AddListener(invoke);
-		}
-	}
-
-	void invoke()
-	{
-		if (target == null || string.IsNullOrEmpty(methodName))
-		{
-			return;
-		}
-		MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
-		if (method == null)
-		{
-			Debug.LogWarning("PersistentClick: no method " + methodName + " on " + target.GetType().Name);
-			return;
-		}
-		try
-		{
-			method.Invoke(target, null);
-		}
-		catch (TargetInvocationException ex)
-		{
-			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-		}
+		GetComponent<Button>().onClick.AddListener(() => target.SendMessage(methodName));
 	}
 }

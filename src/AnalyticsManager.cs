@@ -2,16 +2,14 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Sends the game's events to the analytics service (UnityEngine.Analytics.Analytics.CustomEvent).
-/// Level events carry the current level: "Pack", "Level" (inside the pack) and "LevelNormal" (the
-/// flat index), and "Stars" when given.
+/// Sends the game's events to the analytics service. Level events carry the current "Pack",
+/// "Level" (inside the pack) and "LevelNormal" (the flat index), and "Stars" when given.
 /// </summary>
-[AutoCreateSingleton]
 public class AnalyticsManager : PersistentLocalSingleton<AnalyticsManager>
 {
 	public void SendEventHit(string name, Dictionary<string, object> values)
 	{
-		UnityEngine.Analytics.Analytics.CustomEvent(name, values ?? new Dictionary<string, object>());
+		UnityEngine.Analytics.Analytics.CustomEvent(name, values);
 	}
 
 	public void levelEvent(string name)
@@ -28,14 +26,12 @@ public class AnalyticsManager : PersistentLocalSingleton<AnalyticsManager>
 
 	private Dictionary<string, object> levelValues()
 	{
-		Dictionary<string, object> values = new Dictionary<string, object>();
-		DataManager dataManager = CustomUnitySingletonPersistent<BaseDataManager>.hasInstance ? CustomUnitySingletonPersistent<BaseDataManager>.Instance as DataManager : null;
-		if (dataManager != null)
+		DataManager data = DataManager.Instance;
+		return new Dictionary<string, object>
 		{
-			values["Pack"] = dataManager.currentPack;
-			values["Level"] = dataManager.currentLevel;
-			values["LevelNormal"] = dataManager.currentLevelNormal;
-		}
-		return values;
+			{ "Pack", data.currentPack },
+			{ "Level", data.currentLevel },
+			{ "LevelNormal", data.currentLevelNormal }
+		};
 	}
 }

@@ -1,10 +1,11 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pictures of the cross-promotion entries: an entry's thumb name is looked up among thumbSprites
-/// by sprite name; without a match the sprite at the entry's index is used; without sprites the
-/// image is left as it is.
+/// Pictures of the cross-promotion entries: the sprite named as the entry's thumb, else the one at
+/// the entry's index, else the image is left as it is.
 /// </summary>
 public class CrosspromotionManager : PersistentLocalSingleton<CrosspromotionManager>
 {
@@ -15,75 +16,25 @@ public class CrosspromotionManager : PersistentLocalSingleton<CrosspromotionMana
 	/// </summary>
 	public void setSpriteImage(Image image, int index)
 	{
-		if (image == null)
+		CustomUnitySingletonPersistent<LocalDataManager>.Instance.getLocalData(() =>
 		{
-			return;
-		}
-
-		if (CustomUnitySingletonPersistent<LocalDataManager>.hasInstance)
-		{
-			CustomUnitySingletonPersistent<LocalDataManager>.Instance.getLocalData(() =>
+			// The image may be gone by the time the data arrives.
+			if (image == null)
 			{
-				// The image may be gone by the time the data arrives.
-				if (image != null)
-				{
-					apply(image, index);
-				}
-			});
-		}
-		else
-		{
-			apply(image, index);
-		}
-	}
-
-	private void apply(Image image, int index)
-	{
-		Sprite sprite = spriteFor(index);
-		if (sprite != null)
-		{
-			image.sprite = sprite;
-		}
-	}
-
-	/// <summary>
-	/// The thumb of entry index, or null when there is none.
-	/// </summary>
-	public Sprite spriteFor(int index)
-	{
-		if (thumbSprites == null || thumbSprites.Length == 0)
-		{
-			return null;
-		}
-
-		string thumb = null;
-		if (CustomUnitySingletonPersistent<LocalDataManager>.hasInstance)
-		{
-			LocalDataObject data = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData;
-			if (data != null && index >= 0 && index < data.crossPromotion.thumbs.Count)
-			{
-				thumb = data.crossPromotion.thumbs[index].thumb;
+				return;
 			}
-		}
 
-		if (!string.IsNullOrEmpty(thumb))
-		{
-			foreach (Sprite sprite in thumbSprites)
+			List<LocalDataObject.CrossPromotionSettings.GameThumb> thumbs = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs;
+			string thumb = index < thumbs.Count ? thumbs[index].thumb : string.Empty;
+			Sprite sprite = Array.Find(thumbSprites, s => s.name == thumb);
+			if (sprite == null && index < thumbSprites.Length)
 			{
-				if (sprite != null && sprite.name == thumb)
-				{
-					return sprite;
-				}
+				sprite = thumbSprites[index];
 			}
-			foreach (Sprite sprite in thumbSprites)
+			if (sprite != null)
 			{
-				if (sprite != null && string.Equals(sprite.name, thumb, System.StringComparison.OrdinalIgnoreCase))
-				{
-					return sprite;
-				}
+				image.sprite = sprite;
 			}
-		}
-
-		return index >= 0 && index < thumbSprites.Length ? thumbSprites[index] : null;
+		});
 	}
 }

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public static class GameManager {
 
-	/// <summary>
-	/// Android or iOS.
-	/// </summary>
 	public static bool isMobilePlatform {
 		get {
 			return Application.platform == RuntimePlatform.Android ||

@@ -7,317 +7,136 @@ using System.Globalization;
 using System.Reflection;
 
 /// <summary>
-/// The answer of one sheet request (getDataFromSpreadsheet) or of a whole batch (onEndLoadData).
-/// status is "OK" on success; otherwise the error (one request) or "N failed" (a batch).
+/// The answer of one sheet request, or of a batch (onEndLoadData: status "OK" or "N failed").
 /// </summary>
 public class SpreadsheetResult
 {
 	public string status;
 	public string responseString;
-	// Which request this was (-1 for a batch summary).
-	public int index = -1;
-	public string worksheet;
 }
 
 /// <summary>
-/// Reads the game's settings sheets from the sheet service and parses them into LocalDataObject.
+/// Reads the game's settings sheets from the sheet service into LocalDataObject.
 ///
-/// Address: serviceUrl + sheetId + "/" + worksheet + ".tsv", plus "?pass=..." for http(s) services
-/// when a pass is given (a file:// service has no query). serviceUrl defaults to the environment
-/// variable SHEETS_URL; an empty serviceUrl or sheet id makes the request fail harmlessly (a
-/// warning, the parser is not called, the defaults stay).
+/// Address: serviceUrl + sheetId + "/" + worksheet + ".tsv" (+ "?pass=..." for http(s) when a pass
+/// is given). serviceUrl defaults to the environment variable SHEETS_URL; without it or a sheet id
+/// the request fails harmlessly (a warning, the defaults stay).
 ///
-/// Sheet format (all worksheets): plain tab-separated text, UTF-8. The first non-blank row is the
-/// header; every following line is one record; cells are split on TAB and trimmed; '\r' is
-/// tolerated; blank lines are skipped; missing trailing cells count as empty. Numbers use the
-/// invariant culture ("0.99"). Booleans: true/false, 1/0, yes/no (any case).
-///
-///   GeneralSettings  name  value  [iTunesValue]
-///       Sets the LocalDataObject field of that name (string, int, float, bool). For a
-///       PlatformValues field, value is googlePlay and the third cell iTunes (when the third cell
-///       is missing, value serves both stores).
-///   AdCodes          name  googlePlay  iTunes
-///       Sets the LocalDataObject PlatformValues field of that name (same missing-cell rule).
-///   StoreSettings    name  value  [packValue  packDefaultPrice]
-///       Scalar rows set the StoreSettings field of that name (startDiamonds, startCoins,
-///       videoAdsRewardDiamonds, diamondPrefix, coinPrefix). Pack rows
-///       "diamondPack  skuIndex  value  defaultPrice" (and "coinPack ...") build the pack arrays
-///       in row order and replace the defaults when the sheet has at least one such row.
-///   LocalPrices      name  priceCoins  priceDiamonds
-///       Replaces the price array when the sheet has at least one valid row.
-///   CrossPromotion   name  thumb  googlePlay  iTunes
-///       Replaces the thumb list when the sheet has at least one valid row (an empty link falls
-///       back to the default developer page, see GameThumb).
-///   Localization     key  EN  DE  ...   (header: first cell anything, then language codes)
-///       Each row gives the key's text per language; merged into language -> key -> text, so a
-///       later sheet adds keys and overrides the same keys. Empty cells are skipped. The two
-///       characters "\n" in a text stand for a line break.
-/// A row with an unknown name or a bad value is skipped with a warning; the rest is kept.
+/// Format: tab-separated UTF-8 text. The first non-blank line is the header, every other one a
+/// record; cells are trimmed, missing ones are empty. Numbers in the invariant culture, booleans
+/// true/false. A row that can not be read is skipped with a warning.
+///   GeneralSettings, AdCodes  name  value  [iTunes]    sets the LocalDataObject field of that name;
+///       a PlatformValues field takes value for googlePlay and iTunes (value again when empty).
+///   StoreSettings  name  value, or  diamondPack|coinPack  skuIndex  value  defaultPrice
+///       (the pack rows, in order, replace the default packs).
+///   LocalPrices  name  priceCoins  priceDiamonds
+///   CrossPromotion  name  thumb  googlePlay  iTunes
+///   Localization  key  EN  DE ...  (header: language codes; merged into language -> key -> text,
+///       empty cells skipped, "\n" in a text is a line break)
 /// </summary>
 public static class GoogleSpreadsheetUtils
 {
-	/// <summary>
-	/// Base address of the sheet service, e.g. "file:///path/sheets/" or "https://host/sheets/".
-	/// </summary>
 	public static string serviceUrl = Environment.GetEnvironmentVariable("SHEETS_URL") ?? string.Empty;
 
-	private class PendingRequest
+	private class Request
 	{
-		public int index;
-		public string worksheet;
+		public string name;
 		public bool done;
 		public bool failed;
-		// Taken into account by an onEndLoadData call already.
-		public bool claimed;
 	}
 
-	private static readonly Dictionary<MonoBehaviour, List<PendingRequest>> requestsByOwner =
-		new Dictionary<MonoBehaviour, List<PendingRequest>>(ReferenceEqualityComparer.Instance);
+	// The requests of each owner not waited for yet.
+	private static readonly Dictionary<MonoBehaviour, List<Request>> requestsByOwner =
+		new Dictionary<MonoBehaviour, List<Request>>(ReferenceEqualityComparer.Instance);
 
-	#region REQUESTS
 	/// <summary>
-	/// Starts a coroutine on owner that loads one worksheet; onLoaded gets the text on success only.
+	/// Loads one worksheet in a coroutine on owner; onLoaded gets the text on success only.
 	/// </summary>
 	public static void getDataFromSpreadsheet(MonoBehaviour owner, int index, string worksheet, string id, string pass, Action<SpreadsheetResult> onLoaded)
 	{
-		if (owner == null)
+		Request request = new Request { name = worksheet + " (" + index + ")" };
+		if (!requestsByOwner.ContainsKey(owner))
 		{
-			Debug.LogWarning("Spreadsheet " + worksheet + ": no owner to run the request on");
-			return;
+			requestsByOwner[owner] = new List<Request>();
 		}
-
-		PendingRequest request = new PendingRequest { index = index, worksheet = worksheet };
-		requestsFor(owner).Add(request);
+		requestsByOwner[owner].Add(request);
 
 		if (string.IsNullOrEmpty(serviceUrl) || string.IsNullOrEmpty(id))
 		{
-			Debug.LogWarning("Spreadsheet " + worksheet + " (" + index + "): " + (string.IsNullOrEmpty(serviceUrl) ? "no sheet service address set" : "no sheet id") + ", defaults kept");
+			Debug.LogWarning("Spreadsheet " + request.name + ": no sheet service or id, defaults kept");
 			request.failed = true;
 			request.done = true;
 			return;
 		}
 
-		if (!owner.gameObject.activeInHierarchy)
-		{
-			// A coroutine cannot run on an inactive object.
-			Debug.LogWarning("Spreadsheet " + worksheet + " (" + index + "): " + owner.name + " is inactive, defaults kept");
-			request.failed = true;
-			request.done = true;
-			return;
-		}
-
-		owner.StartCoroutine(requestRoutine(request, buildUrl(worksheet, id, pass), onLoaded));
-	}
-
-	/// <summary>
-	/// Calls onEnd once every request started so far for owner has ended (failed ones included),
-	/// at the earliest on the next frame. status is "OK" or "N failed".
-	/// </summary>
-	public static void onEndLoadData(MonoBehaviour owner, Action<SpreadsheetResult> onEnd)
-	{
-		if (owner == null)
-		{
-			Debug.LogWarning("Spreadsheet: no owner to wait on");
-			return;
-		}
-
-		if (!owner.gameObject.activeInHierarchy)
-		{
-			Debug.LogWarning("Spreadsheet: " + owner.name + " is inactive, cannot wait for its sheets");
-			return;
-		}
-
-		List<PendingRequest> batch = new List<PendingRequest>();
-		foreach (PendingRequest request in requestsFor(owner))
-		{
-			// Requests not waited for yet, and those still running.
-			if (!request.claimed || !request.done)
-			{
-				request.claimed = true;
-				batch.Add(request);
-			}
-		}
-
-		owner.StartCoroutine(waitRoutine(owner, batch, onEnd));
-	}
-
-	private static string buildUrl(string worksheet, string id, string pass)
-	{
-		string url = serviceUrl;
-		if (!url.EndsWith("/"))
-		{
-			url += "/";
-		}
-		url += Uri.EscapeDataString(id) + "/" + Uri.EscapeDataString(worksheet) + ".tsv";
-
-		if (!string.IsNullOrEmpty(pass) && !url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+		string url = serviceUrl.TrimEnd('/') + "/" + id + "/" + worksheet + ".tsv";
+		if (!string.IsNullOrEmpty(pass) && !url.StartsWith("file:"))
 		{
 			url += "?pass=" + Uri.EscapeDataString(pass);
 		}
-		return url;
+		owner.StartCoroutine(load(request, url, onLoaded));
 	}
 
-	private static IEnumerator requestRoutine(PendingRequest request, string url, Action<SpreadsheetResult> onLoaded)
+	/// <summary>
+	/// Calls onEnd, at the earliest on the next frame, once every request started so far for owner
+	/// has ended.
+	/// </summary>
+	public static void onEndLoadData(MonoBehaviour owner, Action<SpreadsheetResult> onEnd)
 	{
-		UnityWebRequest www = null;
-		UnityWebRequestAsyncOperation operation = null;
-		string error = null;
-
-		try
+		List<Request> batch;
+		if (!requestsByOwner.Remove(owner, out batch))
 		{
-			www = UnityWebRequest.Get(url);
-			operation = www.SendWebRequest();
+			batch = new List<Request>();
 		}
-		catch (Exception ex)
-		{
-			error = ex.Message;
-		}
+		owner.StartCoroutine(waitFor(batch, onEnd));
+	}
 
-		if (operation != null)
-		{
-			yield return operation;
-		}
+	private static IEnumerator load(Request request, string url, Action<SpreadsheetResult> onLoaded)
+	{
+		UnityWebRequest www = UnityWebRequest.Get(url);
+		yield return www.SendWebRequest();
 
-		if (error == null && www.result != UnityWebRequest.Result.Success)
+		string error = www.result == UnityWebRequest.Result.Success ? null : www.error ?? www.result.ToString();
+		if (error == null)
 		{
-			error = string.IsNullOrEmpty(www.error) ? www.result.ToString() : www.error;
+			try
+			{
+				onLoaded(new SpreadsheetResult { status = "OK", responseString = www.downloadHandler.text });
+			}
+			catch (Exception ex)
+			{
+				error = ex.Message;
+			}
 		}
 
 		if (error != null)
 		{
-			Debug.LogWarning("Spreadsheet " + request.worksheet + " (" + request.index + ") failed: " + error + " [" + url + "], defaults kept");
-			request.failed = true;
-			request.done = true;
-			yield break;
-		}
-
-		SpreadsheetResult result = new SpreadsheetResult
-		{
-			status = "OK",
-			responseString = www.downloadHandler != null ? www.downloadHandler.text : string.Empty,
-			index = request.index,
-			worksheet = request.worksheet
-		};
-
-		try
-		{
-			if (onLoaded != null)
-			{
-				onLoaded(result);
-			}
-		}
-		catch (Exception ex)
-		{
-			Debug.LogWarning("Spreadsheet " + request.worksheet + " (" + request.index + ") could not be parsed: " + ex.Message);
+			Debug.LogWarning("Spreadsheet " + request.name + " failed: " + error + " [" + url + "], defaults kept");
 			request.failed = true;
 		}
-
 		request.done = true;
 	}
 
-	private static IEnumerator waitRoutine(MonoBehaviour owner, List<PendingRequest> batch, Action<SpreadsheetResult> onEnd)
+	private static IEnumerator waitFor(List<Request> batch, Action<SpreadsheetResult> onEnd)
 	{
-		yield return null;
-
-		while (batch.Exists(r => !r.done))
+		do
 		{
 			yield return null;
 		}
+		while (batch.Exists(r => !r.done));
 
-		List<PendingRequest> list;
-		if (requestsByOwner.TryGetValue(owner, out list))
-		{
-			list.RemoveAll(r => r.done && r.claimed);
-		}
-
-		List<string> failed = new List<string>();
-		foreach (PendingRequest request in batch)
-		{
-			if (request.failed)
-			{
-				failed.Add(request.worksheet + " (" + request.index + ")");
-			}
-		}
-
-		SpreadsheetResult result = new SpreadsheetResult
-		{
-			status = failed.Count == 0 ? "OK" : failed.Count + " failed",
-			responseString = failed.Count == 0
-				? batch.Count + " sheets loaded"
-				: failed.Count + " of " + batch.Count + " sheets failed: " + string.Join(", ", failed)
-		};
-
-		if (onEnd != null)
-		{
-			try
-			{
-				onEnd(result);
-			}
-			catch (Exception ex)
-			{
-				Debug.LogException(ex);
-			}
-		}
+		int failed = batch.FindAll(r => r.failed).Count;
+		onEnd(new SpreadsheetResult { status = failed == 0 ? "OK" : failed + " failed" });
 	}
 
-	private static List<PendingRequest> requestsFor(MonoBehaviour owner)
-	{
-		// Owners that were destroyed are forgotten.
-		List<MonoBehaviour> gone = null;
-		foreach (MonoBehaviour key in requestsByOwner.Keys)
-		{
-			if (key == null && !ReferenceEquals(key, owner))
-			{
-				(gone ?? (gone = new List<MonoBehaviour>())).Add(key);
-			}
-		}
-		if (gone != null)
-		{
-			foreach (MonoBehaviour key in gone)
-			{
-				requestsByOwner.Remove(key);
-			}
-		}
-
-		List<PendingRequest> list;
-		if (!requestsByOwner.TryGetValue(owner, out list))
-		{
-			list = new List<PendingRequest>();
-			requestsByOwner[owner] = list;
-		}
-		return list;
-	}
-	#endregion
-
-	#region PARSERS
 	public static void parseGeneralSettings(LocalDataObject data, string text)
 	{
-		foreach (string[] row in readRows(text, out string[] header))
-		{
-			string name = cell(row, 0);
-			FieldInfo field = findField(typeof(LocalDataObject), name);
-			if (field == null)
-			{
-				Debug.LogWarning("GeneralSettings: unknown setting '" + name + "'");
-				continue;
-			}
-			setField(data, field, cell(row, 1), row.Length > 2 ? cell(row, 2) : null, "GeneralSettings");
-		}
+		forEachRow(text, row => setField(data, row));
 	}
 
 	public static void parseAdCodes(LocalDataObject data, string text)
 	{
-		foreach (string[] row in readRows(text, out string[] header))
-		{
-			string name = cell(row, 0);
-			FieldInfo field = findField(typeof(LocalDataObject), name);
-			if (field == null || field.FieldType != typeof(LocalDataObject.PlatformValues))
-			{
-				Debug.LogWarning("AdCodes: unknown ad code '" + name + "'");
-				continue;
-			}
-			setField(data, field, cell(row, 1), row.Length > 2 ? cell(row, 2) : null, "AdCodes");
-		}
+		forEachRow(text, row => setField(data, row));
 	}
 
 	public static void parseStoreSettings(LocalDataObject.StoreSettings settings, string text)
@@ -325,32 +144,21 @@ public static class GoogleSpreadsheetUtils
 		List<LocalDataObject.StoreSettings.GameCurrency> diamondPacks = new List<LocalDataObject.StoreSettings.GameCurrency>();
 		List<LocalDataObject.StoreSettings.GameCurrency> coinPacks = new List<LocalDataObject.StoreSettings.GameCurrency>();
 
-		foreach (string[] row in readRows(text, out string[] header))
+		forEachRow(text, row =>
 		{
-			string name = cell(row, 0);
-			bool isDiamondPack = name.Equals("diamondPack", StringComparison.OrdinalIgnoreCase);
-			bool isCoinPack = name.Equals("coinPack", StringComparison.OrdinalIgnoreCase);
-
-			if (isDiamondPack || isCoinPack)
+			if (row[0] != "diamondPack" && row[0] != "coinPack")
 			{
-				LocalDataObject.StoreSettings.GameCurrency pack = new LocalDataObject.StoreSettings.GameCurrency();
-				if (!tryParseInt(cell(row, 1), out pack.skuIndex) || !tryParseInt(cell(row, 2), out pack.value) || !tryParseFloat(cell(row, 3), out pack.defaultPrice))
-				{
-					Debug.LogWarning("StoreSettings: bad pack row '" + string.Join(" | ", row) + "'");
-					continue;
-				}
-				(isDiamondPack ? diamondPacks : coinPacks).Add(pack);
-				continue;
+				setField(settings, row);
+				return;
 			}
 
-			FieldInfo field = findField(typeof(LocalDataObject.StoreSettings), name);
-			if (field == null)
+			(row[0] == "diamondPack" ? diamondPacks : coinPacks).Add(new LocalDataObject.StoreSettings.GameCurrency
 			{
-				Debug.LogWarning("StoreSettings: unknown setting '" + name + "'");
-				continue;
-			}
-			setField(settings, field, cell(row, 1), null, "StoreSettings");
-		}
+				skuIndex = Convert.ToInt32(cell(row, 1), CultureInfo.InvariantCulture),
+				value = Convert.ToInt32(cell(row, 2), CultureInfo.InvariantCulture),
+				defaultPrice = Convert.ToSingle(cell(row, 3), CultureInfo.InvariantCulture)
+			});
+		});
 
 		if (diamondPacks.Count > 0)
 		{
@@ -365,16 +173,12 @@ public static class GoogleSpreadsheetUtils
 	public static void parseLocalPrices(ref LocalDataObject.LocalItemsSettings.ItemPrices[] prices, string text)
 	{
 		List<LocalDataObject.LocalItemsSettings.ItemPrices> list = new List<LocalDataObject.LocalItemsSettings.ItemPrices>();
-		foreach (string[] row in readRows(text, out string[] header))
+		forEachRow(text, row => list.Add(new LocalDataObject.LocalItemsSettings.ItemPrices
 		{
-			LocalDataObject.LocalItemsSettings.ItemPrices item = new LocalDataObject.LocalItemsSettings.ItemPrices { name = cell(row, 0) };
-			if (!tryParseInt(orZero(cell(row, 1)), out item.priceCoins) || !tryParseInt(orZero(cell(row, 2)), out item.priceDiamonds))
-			{
-				Debug.LogWarning("LocalPrices: bad row '" + string.Join(" | ", row) + "'");
-				continue;
-			}
-			list.Add(item);
-		}
+			name = row[0],
+			priceCoins = Convert.ToInt32(cell(row, 1), CultureInfo.InvariantCulture),
+			priceDiamonds = Convert.ToInt32(cell(row, 2), CultureInfo.InvariantCulture)
+		}));
 
 		if (list.Count > 0)
 		{
@@ -385,10 +189,7 @@ public static class GoogleSpreadsheetUtils
 	public static void parseArrayDataToList(ref List<LocalDataObject.CrossPromotionSettings.GameThumb> thumbs, string text)
 	{
 		List<LocalDataObject.CrossPromotionSettings.GameThumb> list = new List<LocalDataObject.CrossPromotionSettings.GameThumb>();
-		foreach (string[] row in readRows(text, out string[] header))
-		{
-			list.Add(new LocalDataObject.CrossPromotionSettings.GameThumb(cell(row, 0), cell(row, 1), cell(row, 2), cell(row, 3)));
-		}
+		forEachRow(text, row => list.Add(new LocalDataObject.CrossPromotionSettings.GameThumb(row[0], cell(row, 1), cell(row, 2), cell(row, 3))));
 
 		if (list.Count > 0)
 		{
@@ -398,73 +199,57 @@ public static class GoogleSpreadsheetUtils
 
 	public static void parseArrayDataToDictionary(Dictionary<string, Dictionary<string, string>> strings, string text)
 	{
-		List<string[]> rows = readRows(text, out string[] header);
-		if (header == null)
+		List<string[]> rows = readRows(text);
+		for (int r = 1; r < rows.Count; r++)
 		{
-			return;
-		}
-
-		foreach (string[] row in rows)
-		{
-			string key = cell(row, 0);
-			for (int column = 1; column < header.Length; column++)
+			for (int column = 1; column < rows[0].Length; column++)
 			{
-				string language = header[column];
-				string value = cell(row, column);
-				if (language.Length == 0 || value.Length == 0)
+				string language = rows[0][column];
+				string value = cell(rows[r], column);
+				if (value.Length == 0)
 				{
 					continue;
 				}
 
-				Dictionary<string, string> texts;
-				if (!strings.TryGetValue(language, out texts))
+				if (!strings.ContainsKey(language))
 				{
-					texts = new Dictionary<string, string>();
-					strings[language] = texts;
+					strings[language] = new Dictionary<string, string>();
 				}
-				texts[key] = value.Replace("\\n", "\n");
+				strings[language][rows[r][0]] = value.Replace("\\n", "\n");
 			}
 		}
 	}
-	#endregion
 
-	#region HELPERS
 	/// <summary>
-	/// The rows after the header; header is null for an empty text.
+	/// Every non-blank line split on tabs, cells trimmed; the first one is the header.
 	/// </summary>
-	private static List<string[]> readRows(string text, out string[] header)
+	private static List<string[]> readRows(string text)
 	{
-		header = null;
 		List<string[]> rows = new List<string[]>();
-		if (string.IsNullOrEmpty(text))
+		foreach (string line in text.Split('\n'))
 		{
-			return rows;
-		}
-
-		foreach (string rawLine in text.TrimStart('\uFEFF').Split('\n'))
-		{
-			string line = rawLine.TrimEnd('\r');
-			if (line.Trim().Length == 0)
+			if (line.Trim().Length > 0)
 			{
-				continue;
-			}
-
-			string[] cells = line.Split('\t');
-			for (int i = 0; i < cells.Length; i++)
-			{
-				cells[i] = cells[i].Trim();
-			}
-
-			if (header == null)
-			{
-				header = cells;
-			}
-			else if (cells[0].Length > 0)
-			{
-				rows.Add(cells);
+				rows.Add(Array.ConvertAll(line.Split('\t'), value => value.Trim()));
 			}
 		}
 		return rows;
+	}
+
+	private static void forEachRow(string text, Action<string[]> parse)
+	{
+		List<string[]> rows = readRows(text);
+		for (int r = 1; r < rows.Count; r++)
+		{
+			try
+			{
+				parse(rows[r]);
+			}
+			catch (Exception ex)
+			{
+				Debug.LogWarning("Sheet row '" + string.Join(" | ", rows[r]) + "' skipped: " + ex.Message);
+			}
+		}
 	}
 
 	private static string cell(string[] row, int index)
@@ -472,88 +257,25 @@ public static class GoogleSpreadsheetUtils
 		return index < row.Length ? row[index] : string.Empty;
 	}
 
-	private static string orZero(string value)
-	{
-		return value.Length == 0 ? "0" : value;
-	}
-
-	private static FieldInfo findField(Type type, string name)
-	{
-		if (string.IsNullOrEmpty(name))
-		{
-			return null;
-		}
-		return type.GetField(name, BindingFlags.Public | BindingFlags.Instance)
-			?? type.GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-	}
-
 	/// <summary>
-	/// Sets a string, int, float, bool or PlatformValues field from its cell(s); a bad value is
-	/// skipped with a warning.
+	/// Sets the field named in the row's first cell from the next cell(s).
 	/// </summary>
-	private static void setField(object target, FieldInfo field, string value, string iTunesValue, string sheet)
+	private static void setField(object target, string[] row)
 	{
-		Type type = field.FieldType;
+		FieldInfo field = target.GetType().GetField(row[0]);
+		if (field == null)
+		{
+			throw new ArgumentException("unknown name");
+		}
 
-		if (type == typeof(string))
+		if (field.FieldType == typeof(LocalDataObject.PlatformValues))
 		{
-			field.SetValue(target, value);
-		}
-		else if (type == typeof(int))
-		{
-			int number;
-			if (tryParseInt(value, out number)) field.SetValue(target, number);
-			else Debug.LogWarning(sheet + ": '" + field.Name + "' is not a whole number: '" + value + "'");
-		}
-		else if (type == typeof(float))
-		{
-			float number;
-			if (tryParseFloat(value, out number)) field.SetValue(target, number);
-			else Debug.LogWarning(sheet + ": '" + field.Name + "' is not a number: '" + value + "'");
-		}
-		else if (type == typeof(bool))
-		{
-			bool flag;
-			if (tryParseBool(value, out flag)) field.SetValue(target, flag);
-			else Debug.LogWarning(sheet + ": '" + field.Name + "' is not true/false: '" + value + "'");
-		}
-		else if (type == typeof(LocalDataObject.PlatformValues))
-		{
-			LocalDataObject.PlatformValues values = field.GetValue(target) as LocalDataObject.PlatformValues ?? new LocalDataObject.PlatformValues();
-			values.googlePlay = value;
-			values.iTunes = iTunesValue ?? value;
-			field.SetValue(target, values);
+			string iTunes = cell(row, 2);
+			field.SetValue(target, new LocalDataObject.PlatformValues { googlePlay = row[1], iTunes = iTunes.Length > 0 ? iTunes : row[1] });
 		}
 		else
 		{
-			Debug.LogWarning(sheet + ": '" + field.Name + "' cannot be set from a sheet");
+			field.SetValue(target, Convert.ChangeType(cell(row, 1), field.FieldType, CultureInfo.InvariantCulture));
 		}
 	}
-
-	private static bool tryParseInt(string value, out int result)
-	{
-		return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
-	}
-
-	private static bool tryParseFloat(string value, out float result)
-	{
-		return float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result);
-	}
-
-	private static bool tryParseBool(string value, out bool result)
-	{
-		switch ((value ?? string.Empty).ToLowerInvariant())
-		{
-			case "true": case "1": case "yes":
-				result = true;
-				return true;
-			case "false": case "0": case "no":
-				result = false;
-				return true;
-			default:
-				result = false;
-				return false;
-		}
-	}
-	#endregion
 }

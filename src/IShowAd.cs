@@ -1,9 +1,7 @@
 using System;
 
 /// <summary>
-/// An interstitial shown while a scene loads (LoadingScreen picks the component on its GameObject
-/// that implements this). Exactly one of the two events is raised per Show: OnCloseCallBack when
-/// the ad was closed, OnFailCallBack when it could not be shown.
+/// An interstitial shown while a scene loads: each Show raises OnCloseCallBack or OnFailCallBack.
 /// </summary>
 public interface IShowAd
 {
@@ -15,5 +13,4 @@ public interface IShowAd
 
 	void ClearFailCallBack();
 	void ClearCloseCallBack();
-	void InvokeClose();
 }

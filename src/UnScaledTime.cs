@@ -3,10 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Delays on unscaled time, so they also run while the game is paused (timeScale 0). Made on its
-/// own object when no scene has one.
+/// Delays on unscaled time, so they also run while the game is paused (timeScale 0).
 /// </summary>
-[AutoCreateSingleton]
 public class UnScaledTime : CustomUnitySingletonPersistent<UnScaledTime> {
 
 	/// <summary>
@@ -23,15 +21,6 @@ public class UnScaledTime : CustomUnitySingletonPersistent<UnScaledTime> {
 			elapsed += Time.unscaledDeltaTime;
 		} while (elapsed < seconds);
 
-		if (action == null) {
-			yield break;
-		}
-
-		try {
-			action();
-		}
-		catch (Exception e) {
-			Debug.LogException(e);
-		}
+		action();
 	}
 }

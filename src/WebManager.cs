@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The web portal (cobrand) the game is published on, its logo and its page. Made on its own
-/// object, with no cobrand, when no scene has one.
+/// The web portal (cobrand) the game is published on, its logo and its page.
 /// </summary>
-[AutoCreateSingleton]
 public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 
 	public enum Cobrands {
@@ -16,9 +14,7 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 
 	public Cobrands cobrand = Cobrands.none;
 
-	/// <summary>
-	/// The logo sprite of each cobrand, in the order of Cobrands ("" for none: no logo).
-	/// </summary>
+	// In the order of Cobrands; "" for none.
 	public static string[] cobrandSpriteName = new string[] {
 		"",
 		"cobrand_fog",
@@ -26,25 +22,16 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 		"cobrand_y8"
 	};
 
-	/// <summary>
-	/// The page of each cobrand, in the order of Cobrands ("" for none: nothing opens).
-	/// </summary>
-	public static string[] cobrandUrl = new string[] {
+	private static string[] cobrandUrl = new string[] {
 		"",
 		"https://www.example.com/fog",
 		"https://www.example.com/zensavia",
 		"https://www.example.com/y8"
 	};
 
-	/// <summary>
-	/// Opens the cobrand's page.
-	/// </summary>
 	public void cobrandClick() {
-		int index = (int)cobrand;
-		if (index < 0 || index >= cobrandUrl.Length || string.IsNullOrEmpty(cobrandUrl[index])) {
-			return;
+		if (cobrand != Cobrands.none) {
+			UtilParking.OpenURL(cobrandUrl[(int)cobrand]);
 		}
-
-		UtilParking.OpenURL(cobrandUrl[index]);
 	}
 }

@@ -8,19 +8,12 @@ namespace UnityEngine.Analytics
 {
 	public enum AnalyticsResult
 	{
-		Ok,
-		NotInitialized,
-		AnalyticsDisabled,
-		TooManyItems,
-		SizeLimitReached,
-		TooManyRequests,
-		InvalidData,
-		UnsupportedPlatform
+		Ok
 	}
 
 	public static class Analytics
 	{
-		/// <summary>Every event sent since the last Host.Reset, in order: its name and a copy of its data.</summary>
+		// Every event since the last Host.Reset: its name and a copy of its data.
 		public static readonly List<(string name, Dictionary<string, object> data)> events = new List<(string name, Dictionary<string, object> data)>();
 
 		static Analytics()
@@ -28,7 +21,6 @@ namespace UnityEngine.Analytics
 			Host.onReset += () => events.Clear();
 		}
 
-		/// <summary>Records the event and prints "Analytics: name {k=v, ...}".</summary>
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			Dictionary<string, object> copy = eventData != null ? new Dictionary<string, object>(eventData) : new Dictionary<string, object>();
@@ -46,12 +38,6 @@ namespace UnityEngine.Analytics
 			text.Append('}');
 			Debug.Log(text.ToString());
 			return AnalyticsResult.Ok;
-		}
-
-		/// <summary>An event without data.</summary>
-		public static AnalyticsResult CustomEvent(string customEventName)
-		{
-			return CustomEvent(customEventName, null);
 		}
 	}
 }

@@ -1,9 +1,7 @@
 // Stand-in for the audio toolkit package (AudioController, SingletonMonoBehaviour): keeps what plays and the category volumes; no sound is made.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A MonoBehaviour singleton: the live instance of T, set in Awake or found in the scene.</summary>
 public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 {
 	static T instance;
@@ -13,7 +11,6 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBe
 		Host.onReset += () => instance = null;
 	}
 
-	/// <summary>The live instance, or null when there is none.</summary>
 	public static T Instance
 	{
 		get
@@ -36,21 +33,11 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBe
 	}
 }
 
-/// <summary>
-/// Plays sounds and music by name. The static calls act on the live instance and do nothing
-/// without one. Nothing is printed: what plays is kept in playedSounds, currentMusic and
-/// playedMusic, volumes per category in categoryVolumes (1 when never set).
-/// </summary>
+// The static calls act on the live instance and do nothing without one.
 public class AudioController : SingletonMonoBehaviour<AudioController>
 {
-	/// <summary>Every sound played by Play, in order.</summary>
-	public List<string> playedSounds { get; } = new List<string>();
-	/// <summary>Every music started by PlayMusic, in order.</summary>
-	public List<string> playedMusic { get; } = new List<string>();
-	/// <summary>The music playing now, null when none.</summary>
-	public string currentMusic { get; private set; }
-	public Dictionary<string, float> categoryVolumes { get; } = new Dictionary<string, float>();
-
+	string currentMusic;
+	readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
 	// Sound name -> the frame it was last played in.
 	readonly Dictionary<string, int> lastPlayedFrame = new Dictionary<string, int>();
 
@@ -59,7 +46,6 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 		AudioController controller = Instance;
 		if (controller == null || audioID == null)
 			return;
-		controller.playedSounds.Add(audioID);
 		controller.lastPlayedFrame[audioID] = Time.frameCount;
 	}
 
@@ -69,18 +55,9 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 		if (controller == null || audioID == null)
 			return;
 		controller.currentMusic = audioID;
-		controller.playedMusic.Add(audioID);
 	}
 
-	public static void StopMusic()
-	{
-		AudioController controller = Instance;
-		if (controller == null)
-			return;
-		controller.currentMusic = null;
-	}
-
-	/// <summary>True for the current music, and for a sound played this frame or the one before.</summary>
+	// True for the current music, and for a sound played this frame or the one before.
 	public static bool IsPlaying(string audioID)
 	{
 		AudioController controller = Instance;
@@ -100,7 +77,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 		controller.categoryVolumes[name] = volume;
 	}
 
-	/// <summary>The category's volume: 1 when never set or when there is no controller.</summary>
+	// 1 when never set or when there is no controller.
 	public static float GetCategoryVolume(string name)
 	{
 		AudioController controller = Instance;

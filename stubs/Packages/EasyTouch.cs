@@ -2,14 +2,12 @@
 using System;
 using UnityEngine;
 
-/// <summary>One joystick axis.</summary>
 [Serializable]
 public class ETCAxis
 {
 	public float speed = 1f;
 }
 
-/// <summary>An on-screen joystick: whether it shows, and its two axes.</summary>
 public class ETCJoystick : MonoBehaviour
 {
 	public bool visible = true;

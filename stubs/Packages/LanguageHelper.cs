@@ -7,20 +7,12 @@ public static class LanguageHelper
 	// By SystemLanguage name, so the map does not depend on which enum members the engine stand-in has.
 	static readonly Dictionary<string, string> codes = new Dictionary<string, string>
 	{
-		{ "Afrikaans", "AF" }, { "Arabic", "AR" }, { "Basque", "EU" }, { "Belarusian", "BE" },
-		{ "Bulgarian", "BG" }, { "Catalan", "CA" }, { "Chinese", "ZH" }, { "ChineseSimplified", "ZH" },
-		{ "ChineseTraditional", "ZH" }, { "Czech", "CS" }, { "Danish", "DA" }, { "Dutch", "NL" },
-		{ "English", "EN" }, { "Estonian", "ET" }, { "Faroese", "FO" }, { "Finnish", "FI" },
-		{ "French", "FR" }, { "German", "DE" }, { "Greek", "EL" }, { "Hebrew", "HE" },
-		{ "Hungarian", "HU" }, { "Hugarian", "HU" }, { "Icelandic", "IS" }, { "Indonesian", "ID" },
-		{ "Italian", "IT" }, { "Japanese", "JA" }, { "Korean", "KO" }, { "Latvian", "LV" },
-		{ "Lithuanian", "LT" }, { "Norwegian", "NO" }, { "Polish", "PL" }, { "Portuguese", "PT" },
-		{ "Romanian", "RO" }, { "Russian", "RU" }, { "SerboCroatian", "SH" }, { "Slovak", "SK" },
-		{ "Slovenian", "SL" }, { "Spanish", "ES" }, { "Swedish", "SV" }, { "Thai", "TH" },
-		{ "Turkish", "TR" }, { "Ukrainian", "UK" }, { "Vietnamese", "VI" }, { "Hindi", "HI" }
+		{ "English", "EN" }, { "French", "FR" }, { "German", "DE" }, { "Spanish", "ES" },
+		{ "Italian", "IT" }, { "Portuguese", "PT" }, { "Russian", "RU" }, { "Chinese", "ZH" },
+		{ "Japanese", "JA" }, { "Korean", "KO" }, { "Turkish", "TR" }, { "Polish", "PL" }
 	};
 
-	/// <summary>From Application.systemLanguage, uppercase ("EN", "DE"...); "EN" when unknown.</summary>
+	// "EN" when unknown.
 	public static string Get2LetterISOCodeFromSystemLanguage()
 	{
 		string code;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace WelbeVel.Common
 {
-	/// <summary>A MonoBehaviour singleton: Instance is the live one, set in Awake or found in the scene.</summary>
 	public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		static T instance;
@@ -13,7 +12,7 @@ namespace WelbeVel.Common
 			Host.onReset += () => instance = null;
 		}
 
-		/// <summary>The live instance, or null when there is none.</summary>
+		// The live instance (set in Awake or found in the scene), or null.
 		public static T Instance
 		{
 			get
@@ -24,7 +23,6 @@ namespace WelbeVel.Common
 			}
 		}
 
-		/// <summary>Becomes the instance unless another live one already is.</summary>
 		protected virtual void Awake()
 		{
 			if (instance == null)

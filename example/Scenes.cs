@@ -483,9 +483,6 @@ public static class Scenes
 		aircraft.AddComponent<Rigidbody>().drag = 0.1f;
 		aircraft.AddComponent<AeroplaneController>();
 		aircraft.AddComponent<AudioSource>();
-		// The game's own listener: UserInterface turns the camera's one off in the game.
-		aircraft.AddComponent<AudioListener>();
-		aircraft.AddComponent<BoxCollider>().size = new Vector3(10, 3, 12);
 		aircraft.AddComponent<CarCollider>();
 		PlayerCar car = aircraft.AddComponent<PlayerCar>();
 		car.cars = new CarSkinElement[CarCount];
@@ -493,6 +490,8 @@ public static class Scenes
 		{
 			GameObject skin = Obj("Skin" + i.ToString("00"), aircraft, i == 0);
 			Obj("CoM", skin);
+			// Each skin's model carries the aircraft's collider.
+			skin.AddComponent<BoxCollider>().size = new Vector3(10, 3, 12);
 			car.cars[i] = skin.AddComponent<CarSkinElement>();
 		}
 		GameObject exhaust = Obj("EngineParticles", aircraft);

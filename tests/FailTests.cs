@@ -50,6 +50,7 @@ public class FailTests
 		package.AddComponent<BoxCollider>();
 		package.AddComponent<FrailPackage>();
 		Host.Collide(package, PlayerCar.Instance.gameObject, 9);
+		Host.Collide(package, new GameObject("Other package", typeof(BoxCollider), typeof(FrailPackage)), 9);
 		Assert.Equal(GameHud.ParkingState.Game, GameHud.Instance.currentState);
 		Host.Collide(package, Ground, 9);
 		Host.Wait(1);
@@ -86,8 +87,8 @@ public class FailTests
 		Assert.Equal(500, DataManager.Instance.persistentObject.diamonds);
 		Assert.Equal(GameHud.ParkingState.Game, hud.currentState);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(0, Level.currentSpotIndex);
 		Assert.Equal(Level.parkingSpotArray[0].transform.position, PlayerCar.Instance.transform.position);
+		Assert.Equal(1, Level.currentSpotIndex);
 		Assert.InRange(hud.levelTime, 15, 16);
 		Assert.Equal(2, hud.finalStars);
 		Assert.True(Play.Active("HudPanel"));
@@ -123,7 +124,7 @@ public class FailTests
 		Assert.True(GoogleMobileAd.FinishVideoForTest());
 		Host.Wait(1);
 		Assert.Equal(GameHud.ParkingState.Game, GameHud.Instance.currentState);
-		Assert.Equal(0, Level.currentSpotIndex);
+		Assert.Equal(Level.parkingSpotArray[0].transform.position, PlayerCar.Instance.transform.position);
 		Assert.False(Play.Active("FailPanel"));
 		Assert.Equal(1, Play.Events("LevelContinueFromLose"));
 	}

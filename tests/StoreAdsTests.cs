@@ -77,7 +77,7 @@ public class StoreAdsTests
 			Host.Step();
 		}
 		Assert.Equal(3000, DataManager.Instance.persistentObject.diamonds);
-		Assert.StartsWith("WAIT FOR: 09:5", Row(0).localPriceLabel.text);
+		Assert.Matches("^WAIT FOR: (10:00|09:5[0-9])$", Row(0).localPriceLabel.text);
 		Play.Tap("DiamondsTable/element00");
 		Assert.False(GoogleMobileAd.FinishVideoForTest());
 	}

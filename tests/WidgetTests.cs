@@ -234,7 +234,7 @@ public class WidgetTests
 		Assert.False(info.arrow.hudObject.activeSelf);
 		Assert.InRange(info.icon.hudObject.transform.localPosition.magnitude, 0, 1);
 
-		target.transform.position = new Vector3(0, 0, -50);
+		target.transform.position = new Vector3(0, -20, -50);
 		Host.Step();
 		Assert.True(info.arrow.hudObject.activeSelf);
 		Assert.True(System.Math.Abs(info.arrow.hudObject.transform.localPosition.y) > 250);

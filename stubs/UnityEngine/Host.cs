@@ -163,7 +163,7 @@ namespace UnityEngine
 		{
 			if (go == null) return null;
 			Collider c = go.GetComponent<Collider>();
-			return c != null ? c : go.GetComponentInChildren<Collider>(true);
+			return c != null ? c : go.GetComponentInChildren<Collider>();
 		}
 
 		// A message to go's scripts and, as in Unity, to those of the object of the Rigidbody go belongs to.

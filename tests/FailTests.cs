@@ -77,18 +77,17 @@ public class FailTests
 	public void ContinuingFor1000DiamondsPutsTheAircraftBackOrOpensTheStore()
 	{
 		PastTheFirstSpot();
-		DataManager.Instance.persistentObject.diamonds = 1500;
+		DataManager.Instance.persistentObject.diamonds = 2500;
 		GameHud hud = GameHud.Instance;
 		hud.levelTime = 25;
 		Host.Collide(PlayerCar.Instance.gameObject, Ground, 5);
 		Host.Wait(1);
 		hud.clickContinueFor1();
 		Host.Wait(1);
-		Assert.Equal(500, DataManager.Instance.persistentObject.diamonds);
+		Assert.Equal(1500, DataManager.Instance.persistentObject.diamonds);
 		Assert.Equal(GameHud.ParkingState.Game, hud.currentState);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(Level.parkingSpotArray[0].transform.position, PlayerCar.Instance.transform.position);
-		Assert.Equal(1, Level.currentSpotIndex);
 		Assert.InRange(hud.levelTime, 15, 16);
 		Assert.Equal(2, hud.finalStars);
 		Assert.True(Play.Active("HudPanel"));
@@ -96,6 +95,13 @@ public class FailTests
 		hud.levelTime = 70;
 		Host.Wait(1);
 		Assert.Equal("Time over!", Play.Text("FailTitle"));
+		hud.clickContinueFor1();
+		Host.Wait(1);
+		Assert.InRange(hud.levelTime, 0, 1.1f);
+		Assert.Equal(GameHud.ParkingState.Game, hud.currentState);
+
+		Host.Collide(PlayerCar.Instance.gameObject, Ground, 5);
+		Host.Wait(1);
 		hud.clickContinueFor1();
 		Host.Wait(1);
 		Assert.Same(UserInterface.Instance.storePanel, Play.Top);

@@ -70,10 +70,7 @@ public class LevelSelectGarageTests
 	[Fact]
 	public void GarageShowsOneCarMovesBetweenThemAndFillsTheBars()
 	{
-		Play.ToTitle();
-		Play.Tap("PlayButton", 1);
-		Play.Tap("PacksTable/element00", 1);
-		Play.Tap("LevelsTable/element00", 2);
+		Play.ToGarage();
 		Garage garage = Garage.Instance;
 		Assert.True(garage.carsArray[0].activeSelf);
 		Assert.False(garage.carsArray[1].activeSelf);
@@ -105,10 +102,7 @@ public class LevelSelectGarageTests
 	[Fact]
 	public void BuyingACarTakesItsPriceOrOpensTheStoreAndPlayFliesIt()
 	{
-		Play.ToTitle();
-		Play.Tap("PlayButton", 1);
-		Play.Tap("PacksTable/element00", 1);
-		Play.Tap("LevelsTable/element00", 2);
+		Play.ToGarage();
 		Play.Tap("GarageRightButton");
 		Play.Tap("GarageRightButton");
 		Play.Tap("BuyButton", 1);

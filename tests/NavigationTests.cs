@@ -87,11 +87,7 @@ public class NavigationTests
 	[Fact]
 	public void ClickToScreenSwitchesBehindTheTransitionOrAtOnceWhenForced()
 	{
-		Play.ToTitle();
-		DataManager.Instance.unlockAllLevels();
-		Play.Tap("PlayButton", 1);
-		Play.Tap("PacksTable/element00", 1);
-		Play.Tap("LevelsTable/element00", 2);
+		Play.ToGarage();
 		UserInterface ui = UserInterface.Instance;
 		Assert.Equal(ScreenName.Garage, ui.currentScreen);
 

@@ -53,14 +53,20 @@ static class Play
 		Host.Wait(5);
 	}
 
-	/// <summary>Title, play, the pack, the level, the garage's play: the game's HUD.</summary>
-	public static void ToGame(int pack = 0, int level = 0)
+	/// <summary>Title, play, the pack, the level: the garage.</summary>
+	public static void ToGarage(int pack = 0, int level = 0)
 	{
 		ToTitle();
 		DataManager.Instance.unlockAllLevels();
 		Tap("PlayButton", 1);
 		Tap("PacksTable/element0" + pack, 1);
 		Tap("LevelsTable/element0" + level, 2);
+	}
+
+	/// <summary>The garage's play: the game's HUD.</summary>
+	public static void ToGame(int pack = 0, int level = 0)
+	{
+		ToGarage(pack, level);
 		Tap("GaragePlayButton", 2);
 	}
 

@@ -145,8 +145,20 @@ public class PlayLevelTests
 		Assert.Equal(0f, GameHud.Instance.levelTime);
 
 		Play.Tap("PauseButton", 0.5f);
+		Play.Tap("GarageButton", 2);
+		Assert.Equal(ScreenName.Garage, UserInterface.Instance.currentScreen);
+		Play.Tap("GaragePlayButton", 2);
+		Play.Tap("PauseButton", 0.5f);
 		Play.Tap("LevelsButton", 2);
 		Assert.Equal(ScreenName.Titlescreen, UserInterface.Instance.currentScreen);
 		Assert.Same(UserInterface.Instance.levelSelect, Play.Top);
+		Play.Tap("BackButton", 1);
+		Play.Tap("PlayButton", 1);
+		Play.Tap("PacksTable/element00", 1);
+		Play.Tap("LevelsTable/element00", 2);
+		Play.Tap("GaragePlayButton", 2);
+		Play.Tap("PauseButton", 0.5f);
+		Play.Tap("MenuButton", 2);
+		Assert.Same(Host.Find("MainMenuPanel"), Play.Top);
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 // The game's start as on a phone, then typed commands (one a line) until the input ends or the
 // game quits: tap NAME|PARENT/CHILD, wait SECONDS, move NAME X Y Z, hit NAME SPEED (with "Ground"),
-// show (screen, panels, texts, toggles, sliders, the level's state), quit.
+// set SLIDER VALUE (as dragging its handle), show (screen, panels, texts, toggles, sliders, the level's state), quit.
 public static class Program
 {
 	public static int Main(string[] args)
@@ -63,9 +63,21 @@ public static class Program
 			{
 				Host.Wait(Number(parts[1]));
 			}
+			else if (command == "set")
+			{
+				Slider slider = (go = FindActive(parts[1])) != null ? go.GetComponent<Slider>() : null;
+				if (slider == null || !slider.IsActive() || !slider.IsInteractable())
+				{
+					Console.WriteLine("no active slider named " + parts[1]);
+				}
+				else
+				{
+					slider.value = Number(parts[2]);
+				}
+			}
 			else if (command != "tap" && command != "move" && command != "hit")
 			{
-				Console.WriteLine("unknown command: " + parts[0] + " (commands: tap, wait, move, hit, show, quit)");
+				Console.WriteLine("unknown command: " + parts[0] + " (commands: tap, wait, move, hit, set, show, quit)");
 			}
 			else if ((go = FindActive(parts[1])) == null)
 			{

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Application, RuntimePlatform, SystemLanguage and PlayerPrefs (a JSON file).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -40,9 +41,10 @@ namespace UnityEngine
 	{
 		static string s_PersistentDataPath;
 
-		// Settable by the host (Unity's is read-only).
+		// Settable by the host (Unity's is read-only). The language follows the machine's (LANG): English
+		// when that is not a SystemLanguage member.
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; set; } = Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(" (")[0], out SystemLanguage language) ? language : SystemLanguage.English;
 
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
@@ -54,7 +56,7 @@ namespace UnityEngine
 			get
 			{
 				if (string.IsNullOrEmpty(s_PersistentDataPath))
-					s_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameSaves");
+					s_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "GameSaves");
 				return s_PersistentDataPath;
 			}
 			set { s_PersistentDataPath = value; }

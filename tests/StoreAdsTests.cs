@@ -175,6 +175,7 @@ public class StoreAdsTests
 		Host.Wait(1);
 		Assert.True(overlay.activeSelf);
 		loader.GetComponent<ShowAdWhenLoaded>().Show();
+		Host.Step();
 		Assert.Equal(1, called);
 		Host.Wait(1.2f);
 		Assert.False(overlay.activeSelf);

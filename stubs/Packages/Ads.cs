@@ -1,4 +1,6 @@
-// Stand-in for the ad packages (GoogleMobileAd, AdsHandler): no ad ever fills unless a test's own call fills them; nothing is shown for real.
+// Stand-in for the ad packages (GoogleMobileAd, AdsHandler): nothing is shown for real. No ad ever fills unless a
+// test's own call fills them, or, for GoogleMobileAd, the setting ADS_FILL (environment variable) is on: then its
+// banner, interstitial and rewarded video are ready, and a shown ad ends by itself after a second, as if watched.
 using System;
 using UnityEngine;
 
@@ -10,7 +12,9 @@ public static class GoogleMobileAd
 	public static event Action OnInterstitialClicked;
 	public static event Action OnBannerClicked;
 
-	static bool filled;
+	// The setting holds until Host.Reset (the tests' start).
+	static bool byItself = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("ADS_FILL")) && Environment.GetEnvironmentVariable("ADS_FILL") != "0";
+	static bool filled = byItself;
 	static bool interstitialShowing;
 	static bool videoShowing;
 	static Action pendingReward;
@@ -29,21 +33,19 @@ public static class GoogleMobileAd
 	{
 	}
 
+	// Answers on the next frame, as a network does.
 	public static void LoadInterstitialAd()
 	{
-		if (filled)
+		CoreRuntime.s_FramePollers.Add(() =>
 		{
-			if (OnInterstitialLoaded != null)
-				OnInterstitialLoaded();
-		}
-		else
-		{
-			if (OnInterstitialFailedLoading != null)
-				OnInterstitialFailedLoading();
-		}
+			Action answer = filled ? OnInterstitialLoaded : OnInterstitialFailedLoading;
+			if (answer != null)
+				answer();
+			return true;
+		});
 	}
 
-	// The interstitial stays up until CloseAdForTest.
+	// The interstitial stays up until CloseAdForTest, or a second under the setting.
 	public static void ShowInterstitialAd()
 	{
 		if (!IsInterstitialReady)
@@ -55,6 +57,7 @@ public static class GoogleMobileAd
 	{
 		interstitialShowing = true;
 		Debug.Log("GoogleMobileAd: interstitial shown");
+		EndByItself(CloseAdForTest);
 	}
 
 	public static void ShowBanner(string id, string alignment)
@@ -75,6 +78,14 @@ public static class GoogleMobileAd
 		videoShowing = true;
 		pendingReward = onReward;
 		Debug.Log("GoogleMobileAd: rewarded video shown (" + placement + ")");
+		EndByItself(FinishVideoForTest);
+	}
+
+	static void EndByItself(Func<bool> end)
+	{
+		float shown = 0f;
+		if (byItself)
+			CoreRuntime.s_FramePollers.Add(() => (shown += Time.unscaledDeltaTime) >= 1f && (end() || true));
 	}
 
 	public static void FillForTest(bool fill)
@@ -87,6 +98,7 @@ public static class GoogleMobileAd
 		if (!interstitialShowing)
 			return false;
 		interstitialShowing = false;
+		Debug.Log("GoogleMobileAd: interstitial closed");
 		if (OnInterstitialClosed != null)
 			OnInterstitialClosed();
 		return true;
@@ -115,6 +127,7 @@ public static class GoogleMobileAd
 		if (!videoShowing)
 			return false;
 		videoShowing = false;
+		Debug.Log("GoogleMobileAd: rewarded video watched to the end");
 		Action reward = pendingReward;
 		pendingReward = null;
 		if (reward != null)
@@ -129,7 +142,7 @@ public static class GoogleMobileAd
 		OnInterstitialFailedLoading = null;
 		OnInterstitialClicked = null;
 		OnBannerClicked = null;
-		filled = false;
+		filled = byItself = false;
 		interstitialShowing = false;
 		videoShowing = false;
 		pendingReward = null;

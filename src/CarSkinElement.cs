@@ -12,8 +12,12 @@ public class CarSkinElement : MonoBehaviour
 
     void Awake () 
     {
-        // transform.Find returns null when no direct child is named CoM, so callers must allow for
-        // that.
+        // transform.Find returns null when no direct child is named CoM, BrakeLights or
+        // ReverseLights, so callers must allow for that.
         _centerOfMass = transform.Find("CoM");
+        Transform lights = transform.Find("BrakeLights");
+        _brakeLights = lights != null ? lights.gameObject : null;
+        lights = transform.Find("ReverseLights");
+        _reverseLights = lights != null ? lights.gameObject : null;
 	}
 }

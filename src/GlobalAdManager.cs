@@ -170,16 +170,15 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
             {
                 if (hasInterstitial())
                 {
-                    // block screen
-                    Utils.setVisible(blackScreen, true);
-
-
                     GameObject provider = adProviderObjects[SwitchIndex];
                     // hasInterstitial can return true through cross-promotion while this provider
-                    // has no ad; in that case blackScreen stays visible and onFinished is never
-                    // called.
+                    // has no ad; then the screen is not blocked and, as with no ad, onFinished is
+                    // not called.
                     if(provider.GetComponent<AdProviderInterface>().hasInterstitial())
                     {
+                        // block screen
+                        Utils.setVisible(blackScreen, true);
+
                         PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("AdStarted_Interstitial", new Dictionary<string, object>
                         {
                             { "Placement", adPlacement },
@@ -224,7 +223,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
             Debug.Log(ex.Message);
         }
 
-        if (SwitchIndex > 1)
+        if (SwitchIndex >= adProviderObjects.Length)
         {
             SwitchIndex = 0;
         }

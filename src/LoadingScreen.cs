@@ -49,16 +49,15 @@ public class LoadingScreen : Singleton<LoadingScreen>
     }
     public void Load(string levelName)
     {
-        sceneIsLoaded = false;
-        Debug.LogWarning("OnSceneChanged is null " + (onSceneChanged == null));
-        if (onSceneChanged != null)
-            onSceneChanged(levelName);
-
         // A load that is still pending blocks a second one, so overlapping calls are ignored.
         if (async != null && !async.isDone)
         {
             return;
         }
+        sceneIsLoaded = false;
+        Debug.LogWarning("OnSceneChanged is null " + (onSceneChanged == null));
+        if (onSceneChanged != null)
+            onSceneChanged(levelName);
         isVirtuallyDone = false;
         if (ad != null)
         {
@@ -71,11 +70,11 @@ public class LoadingScreen : Singleton<LoadingScreen>
     }
     public void Load(int index)
     {
-        sceneIsLoaded = false;
         if (async != null && !async.isDone)
         {
             return;
         }
+        sceneIsLoaded = false;
         isVirtuallyDone = false;
         if (ad != null)
         {
@@ -164,7 +163,7 @@ public class LoadingScreen : Singleton<LoadingScreen>
     }
     /// <summary>
     /// No scene is loaded here. The overlay stays up until the ad closes or fails. cb is added to
-    /// both events because only one of them fires per ad.
+    /// both events because only one of them fires per ad. Without an ad, cb runs at once.
     /// </summary>
     public void LoadFake(Action cb)
     {
@@ -181,13 +180,22 @@ public class LoadingScreen : Singleton<LoadingScreen>
         }
         isFakeLoading = true;
         OverLay.SetActive(true);
+        if (ad == null)
+        {
+            OnFakeLoadClose();
+            if (cb != null)
+                cb();
+        }
     }
     void OnFakeLoadClose()
     {
         UnscaledInvoke("SafetyClose", 1f);
         // This drops every subscriber, including cb and any pair added by Load.
-        ad.ClearCloseCallBack();
-        ad.ClearFailCallBack();
+        if (ad != null)
+        {
+            ad.ClearCloseCallBack();
+            ad.ClearFailCallBack();
+        }
         isFakeLoading = false;
     }
     void SafetyClose()

@@ -11,17 +11,20 @@ public class Settings : MonoBehaviour {
 	
 
     /// <summary>
-    /// Controls are set before listeners are added, so this sync does not trigger the handlers
-    /// added here.
+    /// Each control drops the listeners of the last opening and is set before its listener is
+    /// added, so reopening stacks no handlers and this sync does not trigger the ones added here.
     /// </summary>
     void OnEnable() {
+        musicToggle.onValueChanged.RemoveAllListeners();
         musicToggle.isOn = CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled;
         musicToggle.onValueChanged.AddListener(updateMusic);
+        soundToggle.onValueChanged.RemoveAllListeners();
         soundToggle.isOn = CustomUnitySingletonPersistent<SoundManager>.Instance.soundEnabled;
         soundToggle.onValueChanged.AddListener(updateSound);
 
 
         for (int i = 0; i < controlToggles.Length; i++) {
+            controlToggles[i].onValueChanged.RemoveAllListeners();
             controlToggles[i].isOn = (i == DataManager.Instance.persistentObject.steerType);
             // Copy of i, so each lambda captures its own toggle index rather than the final loop
             // value.
@@ -30,12 +33,14 @@ public class Settings : MonoBehaviour {
         }
 		
         for (int i = 0; i < positionToggles.Length; i++) {
+            positionToggles[i].onValueChanged.RemoveAllListeners();
             positionToggles[i].isOn = (i == DataManager.Instance.persistentObject.steerPosition);
             int index = i;
             positionToggles[i].onValueChanged.AddListener(a=>updatePositionToggles(index));
         }
 		// The sensitivity slider is optional; without it the stored value stays untouched.
 		if (sensitivityControl != null) {
+			sensitivityControl.onValueChanged.RemoveAllListeners();
 			sensitivityControl.value = DataManager.Instance.persistentObject.steerSensitivity;
 			sensitivityControl.onValueChanged.AddListener(updateSensitivity);
 		}

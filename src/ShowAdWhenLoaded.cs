@@ -47,7 +47,8 @@ public class ShowAdWhenLoaded : MonoBehaviour, IShowAd
         // The flag stops OnClose from raising OnCloseCallBack, so listeners get only the fail
         // event.
         error = true;
-        OnFailCallBack();
+        if (OnFailCallBack != null)
+            OnFailCallBack();
         OnClose();
     }
 
@@ -56,7 +57,7 @@ public class ShowAdWhenLoaded : MonoBehaviour, IShowAd
         // Unsubscribing here keeps repeated Show calls from stacking handlers.
         GoogleMobileAd.OnInterstitialClosed -= OnClose;
         GoogleMobileAd.OnInterstitialFailedLoading -= OnError;
-        if (!error)
+        if (!error && OnCloseCallBack != null)
         {
             OnCloseCallBack();
         }

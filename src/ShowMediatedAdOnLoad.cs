@@ -156,6 +156,7 @@ public class ShowMediatedAdOnLoad : MonoBehaviour, IShowAd
 
     public void InvokeClose()
     {
-        OnCloseCallBack();
+        if (OnCloseCallBack != null)
+            OnCloseCallBack();
     }
 }

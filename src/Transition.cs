@@ -80,7 +80,7 @@ public class Transition : MonoBehaviour {
 
 	void setLoadingText(int index){
 		// Each dot string is four characters wide.
-		string dots = "   .";				
+		string dots = "    ";				
 		if(index == 1){
 			dots = "   .";
 		}else if(index == 2){

@@ -136,9 +136,9 @@ public class UITrakerManager : CustomUnitySingleton<UITrakerManager> {
 				}
 				if (hud.tag != null && hud.tag.hudObject && hud.tag.hudObject.activeInHierarchy) {
 					_currentOffset.y += Utils.rectTransform(hud.tag.hudObject).sizeDelta.y / 2 + _globalOffset.y;
-					// Uses the icon's offset even for the tag, so an icon entry must exist
-					// whenever a tag is shown on screen.
-					position = _position + hud.icon.hudOffset + _currentOffset;
+					// Uses the icon's offset for the tag too, so the tag moves with the icon; none
+					// without an icon entry.
+					position = _position + (hud.icon != null ? hud.icon.hudOffset : Vector2.zero) + _currentOffset;
 					
 					hud.tag.hudObject.transform.localPosition = new Vector3(position.x, position.y, 0.0f);
 				}

@@ -58,11 +58,14 @@ public class EffectTests
 				container.cars[i] = Play.Make<CarSkinElement>("Skin" + i);
 				container.cars[i].transform.SetParent(container.transform);
 				new GameObject("CoM").transform.SetParent(container.cars[i].transform);
+				new GameObject("BrakeLights").transform.SetParent(container.cars[i].transform);
+				new GameObject("ReverseLights").transform.SetParent(container.cars[i].transform);
 			}
 		});
 		Assert.Same(container.cars[1], container.currentSkin);
 		Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(container.cars, c => c.gameObject.activeSelf));
 		Assert.Equal("CoM", container.cars[1].centerOfMass.name);
+		Assert.Equal(("BrakeLights", "ReverseLights"), (container.cars[1].brakeLights.name, container.cars[1].reverseLights.name));
 
 		CarSkinMaterial skin = Play.Make<CarSkinMaterial>();
 		Material[] materials = { Play.Blank("A"), Play.Blank("B"), Play.Blank("C") };

@@ -88,6 +88,9 @@ public class StoreAdsTests
 		Play.ToTitle();
 		Ads.showBanner("bottom", "menu");
 		Assert.Equal(1, Play.Events("AdEmpty_Banner"));
+		LocalDataManager.Instance.localData.enableCrosspromotionInterstitial = true;
+		Ads.showInterstitial("win");
+		Assert.False(Ads.blackScreen.activeSelf);
 		GoogleMobileAd.FillForTest(true);
 		Ads.showBanner("bottom", "menu");
 		Assert.True(GoogleMobileAd.IsBannerShown);
@@ -164,7 +167,7 @@ public class StoreAdsTests
 	}
 
 	[Fact]
-	public void LoadFakeKeepsTheOverlayUntilTheAdFails()
+	public void LoadFakeKeepsTheOverlayUntilTheAdFailsOrEndsAtOnceWithoutAd()
 	{
 		Play.ToTitle();
 		GameObject overlay;
@@ -179,5 +182,28 @@ public class StoreAdsTests
 		Assert.Equal(1, called);
 		Host.Wait(1.2f);
 		Assert.False(overlay.activeSelf);
+
+		LoadingScreen plain = new GameObject("PlainLoader").AddComponent<LoadingScreen>();
+		plain.OverLay = new GameObject("PlainOverlay");
+		plain.BlackOverLay = new GameObject("PlainBlack");
+		plain.LoadFake(() => called++);
+		Assert.Equal(2, called);
+		Host.Wait(1.2f);
+		Assert.False(plain.OverLay.activeSelf);
+	}
+
+	[Fact]
+	public void AdsThatFailOrCloseWithNoListenerEndQuietly()
+	{
+		Play.ToTitle();
+		ShowAdWhenLoaded ad = new GameObject("Ad").AddComponent<ShowAdWhenLoaded>();
+		ad.Show();
+		Host.Step();
+		GoogleMobileAd.FillForTest(true);
+		ad.Preload();
+		Host.Step();
+		ad.Show();
+		Assert.True(GoogleMobileAd.CloseAdForTest());
+		new GameObject("Mediated").AddComponent<ShowMediatedAdOnLoad>().InvokeClose();
 	}
 }

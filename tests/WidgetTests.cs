@@ -233,6 +233,10 @@ public class WidgetTests
 		Assert.Equal("Spot\n50m", info.tag.hudObject.GetComponent<Text>().text);
 		Assert.False(info.arrow.hudObject.activeSelf);
 		Assert.InRange(info.icon.hudObject.transform.localPosition.magnitude, 0, 1);
+		UITrackerInfo tagOnly = new UITrackerInfo { target = target.transform, icon = null };
+		tagOnly.tag.hudPrefab = info.tag.hudPrefab;
+		markers.createHud(tagOnly);
+		Assert.True(tagOnly.tag.hudObject.transform.localPosition.y > 0);
 
 		target.transform.position = new Vector3(0, -20, -50);
 		Host.Step();

@@ -25,9 +25,7 @@ public class FpsCounter : MonoBehaviour {
 		{
 			// display two fractional digits (f2 format)
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2} FPS",fps);
-			
-			GetComponent<Text>().text = format;
+			GetComponent<Text>().text = System.String.Format("{0:F2} FPS",fps);
 			
 			// Under 10 FPS red, under 30 yellow, else green.
 			if(fps < 10.0f)

@@ -85,16 +85,13 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
                             { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                         });
 
-                        // The click callback runs later, so it keeps its own reference to the
-                        // chosen provider.
-                        GameObject providerObject = provider;
                         provider.GetComponent<AdProviderInterface>().showBanner(bannerAlignment, () =>
                         {
                             PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("AdClick_Banner", new Dictionary<string, object>
                             {
                                 { "Placement", adPlacement },
                                 { "Alignment", bannerAlignment },
-                                { "AdProvider", providerObject.GetComponent<AdProviderInterface>().ToString() }
+                                { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                             });
                         });
 
@@ -185,13 +182,12 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
                             { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                         });
 
-                        GameObject providerObject = provider;
                         provider.GetComponent<AdProviderInterface>().showInterstitial(() =>
                         {
                             PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("AdClick_Interstitial", new Dictionary<string, object>
                             {
                                 { "Placement", adPlacement },
-                                { "AdProvider", providerObject.GetComponent<AdProviderInterface>().ToString() }
+                                { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                             });
                         }, () =>
                         {
@@ -308,13 +304,12 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
                             { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                         });
 
-                        GameObject providerObject = provider;
                         provider.GetComponent<AdProviderInterface>().showVideo(adPlacement, () =>
                         {
                             PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("AdComplete_Video", new Dictionary<string, object>
                             {
                                 { "Placement", adPlacement },
-                                { "AdProvider", providerObject.GetComponent<AdProviderInterface>().ToString() }
+                                { "AdProvider", provider.GetComponent<AdProviderInterface>().ToString() }
                             });
 
                             // onFinished must not be null here. If it throws, blackScreen stays

@@ -15,7 +15,7 @@ public class MoreGamesButtonPlatform : MonoBehaviour
 
 	private void OnClick()
 	{
-		if (!base.enabled)
+		if (!enabled)
 		{
 			return;
 		}

@@ -33,7 +33,7 @@ public class ParkingManager : MonoBehaviour
 		} 
 		else if (arrowCarPrefab != null) 
 		{
-			arrowCar = (GameObject)Instantiate(arrowCarPrefab);
+			arrowCar = Instantiate(arrowCarPrefab);
 		}
 	}
 }

@@ -15,6 +15,6 @@ public class PurchaseFailed : MonoBehaviour
 	/// </summary>
 	public void clickCancel()
 	{
-		UnityEngine.Object.DestroyImmediate(base.gameObject);
+		DestroyImmediate(gameObject);
 	}
 }

@@ -149,7 +149,7 @@ public class UITrakerManager : CustomUnitySingleton<UITrakerManager> {
 				// edge placement.
 				Vector3 _direction = mCamera.transform.InverseTransformDirection(localPoint).normalized;
 				
-				Vector2 _pivot = GetPivot((Vector2)_direction, _parentSize, new Vector2(0.0f, 0.0f));
+				Vector2 _pivot = GetPivot(_direction, _parentSize, new Vector2(0.0f, 0.0f));
 				
 				if (hud.arrow != null && hud.arrow.hudObject && hud.arrow.hudObject.activeInHierarchy) {
 					_currentOffset += Utils.rectTransform(hud.arrow.hudObject).sizeDelta;
@@ -161,7 +161,7 @@ public class UITrakerManager : CustomUnitySingleton<UITrakerManager> {
 					_currentOffset += Utils.rectTransform(hud.arrow.hudObject).sizeDelta + _globalOffset;
 					
 					hud.arrow.hudObject.SetActive(true);
-					Utils.setEulerZ(hud.arrow.hudObject.transform, GetPivotRotation((Vector2)_direction, _parentSize));
+					Utils.setEulerZ(hud.arrow.hudObject.transform, GetPivotRotation(_direction, _parentSize));
 					hud.arrow.hudObject.transform.localPosition = new Vector3(position.x, position.y, 0.0f);
 				}
 				if (hud.icon != null && hud.icon.hudObject && hud.icon.hudObject.activeInHierarchy) {

@@ -36,8 +36,7 @@ public static class UtilParking {
         Int32 minutes = (Int32)time / 60;
         Int32 seconds = (Int32)time % 60;
         Int32 fraction = (Int32)(time * 100) % 100;
-        String timeText = String.Format("{0:D2}:{1:D2}:{2:D2}", minutes, seconds, fraction);
-        return timeText;
+        return String.Format("{0:D2}:{1:D2}:{2:D2}", minutes, seconds, fraction);
     }
 
     public static void OpenURL(String url) {

@@ -7,7 +7,7 @@ public class DimFlares : MonoBehaviour {
 	
 	private LensFlare[] flares;
 	private float distance;
-	private float idx;
+	private float falloff;
 
 	
 	void Start () {
@@ -20,7 +20,7 @@ public class DimFlares : MonoBehaviour {
 		distance = Mathf.Clamp (Vector3.Distance (Camera.main.transform.position, transform.position), 1.0f, 300.0f);
 		// Brightness falls off with distance: strength 1 at 10m gives 7/20 = 0.35, then multiplied
 		// by strength again.
-		idx = (7.0f * strength) / (2 * distance);
+		falloff = (7.0f * strength) / (2 * distance);
 
 		float cameraAngle = 1.0f;
 		if (compareCameraAngle) {
@@ -34,7 +34,7 @@ public class DimFlares : MonoBehaviour {
 		}
 		
 		for (int i = 0; i < flares.Length; i++) {
-			flares[i].brightness = strength * idx * cameraAngle;
+			flares[i].brightness = strength * falloff * cameraAngle;
 		}
 	}
 }

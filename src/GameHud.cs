@@ -44,7 +44,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 	internal int failReasonIndex;
 
-	private bool tutorialone = false;
+	private bool tutorialShown = false;
 
 	internal LevelClass currentLevel;
 
@@ -99,11 +99,11 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		
 
 		// The tutorial is shown only on the first level, and only once while this instance lives.
-		if (!tutorialone && DataManager.Instance.currentLevelNormal < 1) {
+		if (!tutorialShown && DataManager.Instance.currentLevelNormal < 1) {
 
 			tutorialPanel.SetActive (true);
 
-			tutorialone = true;
+			tutorialShown = true;
 		}
 
         if (PersistentLocalSingleton<GlobalAdManager>.Instance.hasInterstitial()) {

@@ -70,10 +70,10 @@ public class LevelClass : MonoBehaviour
 	public void goNextSpot()
 	{
 		// Captured before the index moves, so the tween's end hides the old spot, not the new one.
-		GameObject gg = currentSpot.gameObject;
-		Utils.playTween (gg, false, null, delegate(GameObject a) 
+		GameObject previousSpot = currentSpot.gameObject;
+		Utils.playTween (previousSpot, false, null, delegate(GameObject a) 
 		{
-			gg.SetActive(false);
+			previousSpot.SetActive(false);
 		});
 		currentSpotIndex++;
 		currentSpot.setFocus (true);

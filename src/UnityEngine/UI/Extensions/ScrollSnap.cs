@@ -17,7 +17,7 @@ namespace UnityEngine.UI.Extensions {
 
         private int _screens = 1;
         /// <summary>
-        /// This is 1-based. Line 69 subtracts one, so the default of 1 opens on the first child.
+        /// This is 1-based. Start subtracts one, so the default of 1 opens on the first child.
         /// </summary>
         private int _startingScreen = 1;
 
